@@ -1,0 +1,48 @@
+using NasaAppLibrary;
+using PCLStorage;
+using System;
+using System.Threading.Tasks;
+using System.Globalization;
+using Xamarin.Forms;
+using FeederWebApiClient;
+
+namespace DailyNasaImage.Converters
+{
+    /// <summary>
+    /// Converter to translate image file name to Stream image source.
+    /// </summary>
+    public class StringToStreamImageSourceConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Fires for each new image!
+            try
+            {
+                // Runs for every new image, blocking the UI thread until the file opens.
+                string fileName = (string)value;
+
+                Task<IFile> fileTask = FileSystem.Current.LocalStorage.GetFileAsync(fileName);
+                fileTask.Wait();
+
+                Task<System.IO.Stream> streamTask = fileTask.Result.OpenAsync(PCLStorage.FileAccess.Read);
+                streamTask.Wait();
+
+                System.IO.Stream stream = streamTask.Result;
+
+                // The same opened stream is returned on each call, so the source can be read only
+                // once; the stream is not disposed here.
+                return ImageSource.FromStream(() => { return stream; });
+            }
+            catch (Exception)
+            {
+                // nop.
+                return null;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
