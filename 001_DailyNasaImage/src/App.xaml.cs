@@ -21,7 +21,7 @@ namespace DailyNasaImage
 {
     public partial class App : Application
     {
-        public static readonly FeedSource FEED_SOURCE = FeedSource.NASA;
+        public static readonly FeedSource FEED_SOURCE = FeedSource.APOD;
 
         #region constructor and onevents
 
@@ -105,6 +105,7 @@ namespace DailyNasaImage
             // "/language/".
             LanguageHelper languageHelper = new LanguageHelper();
             (ServiceProvider.GetService(typeof(ILocalPreferences)) as ILocalPreferences).FeedItemUrl = GetFeedUrl() + languageHelper.GetLanguageCode();
+            feedItemsClient.BaseUrl = latestGuidClient.BaseUrl = ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl;
         }
 
         /// <summary>
@@ -132,12 +133,12 @@ namespace DailyNasaImage
         {
             switch (FEED_SOURCE)
             {
-                case FeedSource.NASA: return "https://feeds.example/api/feeditems/provider/3/language/";
-                case FeedSource.ESA: return "https://feeds.example/api/feeditems/provider/4/language/";
-                case FeedSource.NOAA: return "https://feeds.example/api/feeditems/provider/5/language/";
-                case FeedSource.NANOTRAC: return "https://feeds.example/api/feeditems/provider/6/language/";
-                case FeedSource.JCET: return "https://feeds.example/api/feeditems/provider/1006/language/";
-                case FeedSource.CADENCE: return "https://feeds.example/api/feeditems/provider/1007/language/";
+                case FeedSource.APOD: return "https://feeds.example/api/feeditems/provider/3/language/";
+                case FeedSource.IOTD: return "https://feeds.example/api/feeditems/provider/4/language/";
+                case FeedSource.JPL: return "https://feeds.example/api/feeditems/provider/5/language/";
+                case FeedSource.EO: return "https://feeds.example/api/feeditems/provider/6/language/";
+                case FeedSource.NH: return "https://feeds.example/api/feeditems/provider/1006/language/";
+                case FeedSource.OTS: return "https://feeds.example/api/feeditems/provider/1007/language/";
                 default: return "https://feeds.example/api/feeditems/language/en/take/10";
             }
         }

@@ -8,6 +8,10 @@ namespace NasaAppLibrary
         /// </summary>
         public const string APPFEEDER_USER_NAME = "YOUR_APPFEEDER_USER_NAME";
         public const string APPFEEDER_PASSWORD = "YOUR_APPFEEDER_PASSWORD";
+        /// <summary>
+        /// Placeholder for the publisher's id on the store, whose page lists all of its apps.
+        /// </summary>
+        public const string STORE_PUBLISHER_ID = "YOUR_STORE_PUBLISHER_ID";
         // AppFeeder constants
         public const string XML_FILE_NAME = "NASA_V3.XML";
 

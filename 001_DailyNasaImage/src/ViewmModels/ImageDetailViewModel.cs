@@ -4,8 +4,10 @@ using FeederWebApiClient;
 using NasaAppLibrary;
 using NasaAppLibrary.Interfaces;
 using NasaAppLibrary.MVVM;
+using PCLStorage;
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
@@ -42,16 +44,19 @@ namespace DailyNasaImage.ViewmModels
         /// <param name="ui">OS consistant UI</param>
         /// <param name="mediaLibrary">For saving to 'camera roll'</param>
         /// <param name="localSettings">Local key/value settings</param>
+        /// <param name="productLicenses">Purchases that hide the ad</param>
         public ImageDetailViewModel(
             Model model,
             IOSUI ui,
             IMediaLibrary mediaLibrary,
-            ILocalPreferences localSettings)
+            ILocalPreferences localSettings,
+            IProductLicenses productLicenses)
         {
             _model = model;
             _ui = ui;
             _mediaLibrary = mediaLibrary;
             _localSettings = localSettings;
+            _productLicenses = productLicenses;
 
             // Commands are created before any binding can run, so the page must be constructed
             // after this returns to see non-null SpeakCommand, StopSpeakingCommand and
@@ -64,8 +69,9 @@ namespace DailyNasaImage.ViewmModels
 
         private void WireCommands()
         {
-            // Refresh, translate, save, review, more-apps and share-app commands are never
-            // assigned here, so bindings to them see null.
+            // Refresh, translate, review, more-apps and share-app commands are never assigned
+            // here, so bindings to them see null.
+            SaveImageCommand = new RelayCommand(SaveImage);
             SpeakCommand = new AsyncRelayCommand(Speak);
             StopSpeakingCommand = new RelayCommand(StopSpeaking);
             ShareCommand = new AsyncRelayCommand(ShareArticle);
@@ -213,16 +219,35 @@ namespace DailyNasaImage.ViewmModels
             StopSpeakingCommand.NotifyCanExecuteChanged();
         }
 
+        // save the downloaded image to the camera roll
+        private void SaveImage()
+        {
+            try
+            {
+                // A missing file (not downloaded yet, or a video) saves nothing.
+                IFile file = FileSystem.Current.LocalStorage.GetFileAsync(SelectedArticleEnclosureFileName).Result;
+                using (Stream stream = file.OpenAsync(PCLStorage.FileAccess.Read).Result)
+                using (MemoryStream memory = new MemoryStream())
+                {
+                    stream.CopyTo(memory);
+                    _mediaLibrary.SavePictureToDisk(Path.GetFileNameWithoutExtension(file.Name), memory.ToArray());
+                }
+            }
+            catch (Exception)
+            {
+                // nop
+            }
+        }
+
         // share article text with image
         private async Task ShareArticle()
         {
-            // Link is dereferenced without a null check, so an article with no Link throws here
-            // and the exception reaches the command.
+            // An article with no Link shares an empty address.
             ShareTextRequest request = new ShareTextRequest
             {
                 Text = SelectedArticle.Description ?? string.Empty,
                 Title = SelectedArticle.Title ?? string.Empty,
-                Uri = SelectedArticle.Link.ToString() ?? string.Empty
+                Uri = SelectedArticle.Link?.ToString() ?? string.Empty
             };
             await Share.RequestAsync(request);
         }

@@ -4,7 +4,6 @@ using DailyAppsCo.Xamarin.Ads;
 using DailyNasaImage.ViewmModels;
 using NasaAppLibrary.Enumerations;
 using NasaAppLibrary.Resources;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -133,7 +132,7 @@ namespace DailyNasaImage.Views
         {
             switch (App.FEED_SOURCE)
             {
-                case FeedSource.NASA:
+                case FeedSource.APOD:
                     {
                         if (Device.RuntimePlatform.Equals(Device.UWP))
                             return "UWP_AD_UNIT_ID";
@@ -163,7 +162,7 @@ namespace DailyNasaImage.Views
         {
             switch (App.FEED_SOURCE)
             {
-                case FeedSource.NASA:
+                case FeedSource.APOD:
                     {
                         return "UWP_APPLICATION_ID";
                     }

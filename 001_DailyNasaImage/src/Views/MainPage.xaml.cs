@@ -2,7 +2,7 @@ using System;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ValroTra.Xamarin.Ads;
+using DailyAppsCo.Xamarin.Ads;
 using NasaAppLibrary.Resources;
 using NasaAppLibrary.MVVM;
 

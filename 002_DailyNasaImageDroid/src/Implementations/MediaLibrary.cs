@@ -1,6 +1,5 @@
 using System;
 using NasaAppLibrary.Interfaces;
-using Android.Provider;
 using Android.App;
 using Android.OS;
 using Android.Content;
@@ -8,12 +7,8 @@ using System.IO;
 using System.Diagnostics;
 using static Xamarin.Essentials.Permissions;
 using Android;
-using Android.Content.PM;
-using static Android.Manifest;
 using Java.IO;
 using Plugin.CurrentActivity;
-using static Android.Provider.MediaStore.Audio;
-using static Android.Provider.MediaStore;
 using static Xamarin.Essentials.Platform;
 
 namespace DailyNasaImage.Droid.Implementations

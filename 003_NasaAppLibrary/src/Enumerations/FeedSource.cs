@@ -11,5 +11,6 @@ namespace NasaAppLibrary.Enumerations
         EO,   //3
         NH,   //4
         OTS,   //5        
+        DailyNASA, //6
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using NasaAppLibrary.Interfaces;
 using FeederWebApiClient;
+using Xamarin.Essentials;
 
 namespace NasaAppLibrary.MVVM
 {
@@ -127,6 +128,32 @@ namespace NasaAppLibrary.MVVM
                 IsBusy = false;                
             }
         }
+
+        /// <summary>
+        /// Opens this app's page on the store, where it can be reviewed.
+        /// </summary>
+        private void ReviewApp()
+        {
+            Launcher.OpenAsync(StoreAppAddress);
+        }
+
+        /// <summary>
+        /// Opens the store's page of the publisher's apps.
+        /// </summary>
+        private void FindMoreApps()
+        {
+            Launcher.OpenAsync("https://play.google.com/store/apps/dev?id=" + AppConstants.STORE_PUBLISHER_ID);
+        }
+
+        /// <summary>
+        /// Shares the app's name and its store address.
+        /// </summary>
+        private void ShareApp()
+        {
+            Share.RequestAsync(new ShareTextRequest { Title = AppInfo.Name, Uri = StoreAppAddress });
+        }
+
+        private static string StoreAppAddress => "https://play.google.com/store/apps/details?id=" + AppInfo.PackageName;
 
         #endregion Command Handlers
     }

@@ -16,14 +16,13 @@ namespace NasaAppLibrary.MVVM
         }
 
         /// <summary>
-        /// This returns ShowOriginalLanguage without inverting it, unlike
-        /// MainViewModel.ShowTranslations.
+        /// The inverse of ShowOriginalLanguage, like MainViewModel.ShowTranslations.
         /// </summary>
         public bool ShowTranslations
         {
-            get { return _localSettings.ShowOriginalLanguage; }
+            get { return !_localSettings.ShowOriginalLanguage; }
             set { 
-                _localSettings.ShowOriginalLanguage = value;
+                _localSettings.ShowOriginalLanguage = !value;
                 OnPropertyChanged(nameof(ShowTranslations));
             }
         }
