@@ -12,6 +12,7 @@ using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using FeederWebApiClient;
 
 namespace FeedServer
 {
@@ -121,20 +122,9 @@ namespace FeedServer
         private static string Absolute(string address, string baseUrl)
             => Uri.IsWellFormedUriString(address, UriKind.Absolute) ? address : baseUrl + "/" + address;
 
-        public class FeedItem
-        {
-            public string Guid { get; set; }
-            public DateTimeOffset PubDate { get; set; }
-            public string Link { get; set; }
-            public string Enclosure { get; set; }
-            public string Thumbnail { get; set; }
-            public string Title { get; set; }
-            public string Description { get; set; }
-            public string OriginalTitle { get; set; }
-            public string OriginalDescription { get; set; }
-            public string LanguageCode { get; set; }
-        }
-
+        /// <summary>
+        /// An item of a data file: its original texts, and its titles and descriptions by language.
+        /// </summary>
         public class DataItem : FeedItem
         {
             public Dictionary<string, FeedItem> Translations { get; set; }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Android.App;
@@ -63,15 +64,11 @@ namespace DailyNasaImage.Tests
         [Fact]
         public void ChangedLanguageFetchesTheFeedInThatLanguage()
         {
-            using (var english = new Phone())
-                Assert.Contains("| The Andromeda Galaxy\n", english.Run());
-            using var phone = new Phone("de-DE");
-            phone.Run();
-            File.WriteAllText(Path.Combine(phone.Storage, "preferences"), "");
+            using var phone = new Phone();
+            Assert.Contains("row 1: Sunday, December 13, 2026 | The Andromeda Galaxy\n", phone.Run());
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-DE");
 
-            var screen = phone.Run();
-
-            Assert.Contains("row 1: Sonntag, 13. Dezember 2026 | Die Andromedagalaxie\n", screen);
+            Assert.Contains("row 1: Sonntag, 13. Dezember 2026 | Die Andromedagalaxie\n", phone.Run());
             Assert.Contains("FEED_URL=https://feeds.example/api/feeditems/provider/3/language/DE", File.ReadAllText(Path.Combine(phone.Storage, "preferences")));
         }
 
