@@ -133,14 +133,17 @@ namespace Android.OS
         public const string DirectoryDcim = "DCIM";
 
         /// <summary>
-        /// A folder of the device's external storage, the setting DEVICE_STORAGE.
+        /// The device's storage, the setting DEVICE_STORAGE, read on each use.
+        /// </summary>
+        public static Java.IO.File DataDirectory
+            => new Java.IO.File(System.IO.Directory.CreateDirectory(System.Environment.GetEnvironmentVariable("DEVICE_STORAGE")
+                ?? System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "AndroidDevice")).FullName);
+
+        /// <summary>
+        /// A folder of the device's external storage, which is the device's storage here.
         /// </summary>
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
-        {
-            var root = System.Environment.GetEnvironmentVariable("DEVICE_STORAGE")
-                ?? System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "AndroidDevice");
-            return new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, type)).FullName);
-        }
+            => new Java.IO.File(System.IO.Directory.CreateDirectory(System.IO.Path.Combine(DataDirectory.AbsolutePath, type)).FullName);
     }
 
     /// <summary>

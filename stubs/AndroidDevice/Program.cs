@@ -33,9 +33,9 @@ namespace AndroidDevice
             var looper = new Looper();
             var launcher = FindLauncher();
             looper.Post(() => ((Activity)Activator.CreateInstance(launcher)).PerformLaunch());
+            // The launch is queued first, so the first command runs once it is done.
             for (var command = "show"; command != null && command.Trim() != "quit"; command = input.ReadLine())
             {
-                looper.WaitIdle(() => TextToSpeech.Speaking > 0);
                 looper.Post(() => Execute(command.Trim().Split(' ')));
                 looper.WaitIdle(() => TextToSpeech.Speaking > 0);
                 looper.Post(Print);

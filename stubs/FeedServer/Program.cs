@@ -57,6 +57,7 @@ namespace FeedServer
             {
                 byte[] body = null;
                 Match match;
+                var image = Path.Combine(data, "images", Path.GetFileName(path));
                 if ((match = Regex.Match(path, @"^/api/feeditems/provider/(\d+)/language/([^/]+)(/latestguid)?$")).Success)
                 {
                     var items = Items(data, match.Groups[1].Value + ".json", match.Groups[2].Value, baseUrl);
@@ -71,9 +72,9 @@ namespace FeedServer
                         .SelectMany(file => Items(data, Path.GetFileName(file), match.Groups[1].Value, baseUrl))
                         .OrderByDescending(item => item.PubDate).Take(int.Parse(match.Groups[2].Value)).ToList());
                 }
-                else if (path.StartsWith("/images/") && File.Exists(Path.Combine(data, "images", Path.GetFileName(path))))
+                else if (path.StartsWith("/images/") && File.Exists(image))
                 {
-                    body = File.ReadAllBytes(Path.Combine(data, "images", Path.GetFileName(path)));
+                    body = File.ReadAllBytes(image);
                 }
                 if (body == null)
                     response.StatusCode = 404;

@@ -1,7 +1,6 @@
 // Stand-in for PCLStorage: FileSystem.Current.LocalStorage is the app's local storage folder on the
 // device (DEVICE_STORAGE/files), with the members the app calls. Every task it returns is already
 // complete, since the app blocks on them.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -44,8 +43,7 @@ namespace PCLStorage
         {
             get
             {
-                var root = Environment.GetEnvironmentVariable("DEVICE_STORAGE")
-                    ?? System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "AndroidDevice");
+                var root = Android.OS.Environment.DataDirectory.AbsolutePath;
                 return new FileSystemFolder(Directory.CreateDirectory(System.IO.Path.Combine(root, "files")).FullName);
             }
         }

@@ -12,8 +12,7 @@ namespace Xamarin.Essentials
 {
     public static class Preferences
     {
-        private static string FilePath => Path.Combine(Directory.CreateDirectory(Environment.GetEnvironmentVariable("DEVICE_STORAGE")
-            ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "AndroidDevice")).FullName, "preferences");
+        private static string FilePath => Path.Combine(Android.OS.Environment.DataDirectory.AbsolutePath, "preferences");
 
         private static Dictionary<string, string> Load()
             => File.Exists(FilePath) ? File.ReadAllLines(FilePath).Select(l => l.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
