@@ -64,9 +64,6 @@ namespace DailyNasaImage
         private void SetupServices(Action<IServiceCollection> addPlatformServices = null)
         {
             IServiceCollection serviceCollection = new ServiceCollection();
-            // Platform services go in first. With this container, a later registration of the same
-            // service type wins on a single resolve.
-            addPlatformServices?.Invoke(serviceCollection);
 
             serviceCollection.AddSingleton<MainViewModel>();
             serviceCollection.AddSingleton<SettingsViewModel>();
@@ -98,6 +95,10 @@ namespace DailyNasaImage
             serviceCollection.AddSingleton<ILocalPreferences, LocalPreferences>();
 
             serviceCollection.AddSingleton<Model>();
+
+            // Platform services go in last. With this container, a later registration of the same
+            // service type wins on a single resolve, so a head's own implementation is used.
+            addPlatformServices?.Invoke(serviceCollection);
 
             ServiceProvider = serviceCollection.BuildServiceProvider();
 

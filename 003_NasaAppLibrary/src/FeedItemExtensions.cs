@@ -14,9 +14,9 @@ namespace NasaAppLibrary
         {
             try
             {
-                // Keeps the text after the last slash, so "a/b/pic.jpg?x=1" becomes "pic.jpg?x=1"
-                // before the query string is cut.
-                var fileName = feedItem.Enclosure.Substring(feedItem.Enclosure.LastIndexOf("/") + 1);
+                // Keeps the text after the last slash ahead of any "?", so "a/b/pic.jpg?x=1/2"
+                // becomes "pic.jpg?x=1/2" before the query string is cut.
+                var fileName = feedItem.Enclosure.Substring(feedItem.Enclosure.Split('?')[0].LastIndexOf("/") + 1);
                 var qPos = fileName.IndexOf("?");
                 // A "?" at position 0 is not cut, which would leave an empty file name.
                 if (qPos > 0)
@@ -37,7 +37,7 @@ namespace NasaAppLibrary
         {
             try
             {
-                var fileName = feedItem.Thumbnail.Substring(feedItem.Thumbnail.LastIndexOf("/") + 1);
+                var fileName = feedItem.Thumbnail.Substring(feedItem.Thumbnail.Split('?')[0].LastIndexOf("/") + 1);
                 var qPos = fileName.IndexOf("?");
                 if (qPos > 0)
                 {
@@ -56,16 +56,16 @@ namespace NasaAppLibrary
         public static bool IsImage(this FeedItem feedItem)
         {
             // This is a substring match on the whole URL, so "jpg" anywhere in a path or query
-            // also counts as an image.
-            return feedItem.Enclosure.ToUpper().Contains("JPG") ||
-                    feedItem.Enclosure.ToUpper().Contains("JPEG") ||
-                    feedItem.Enclosure.ToUpper().Contains("PNG") ||
-                    feedItem.Enclosure.ToUpper().Contains("GIF");
+            // also counts as an image; a missing URL is not an image.
+            return (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("JPG") ||
+                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("JPEG") ||
+                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("PNG") ||
+                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("GIF");
         }
 
         public static bool IsVideo(this FeedItem feedItem)
         {
-            return feedItem.Enclosure.ToUpper().Contains("YOUTUBE");
+            return (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("YOUTUBE");
         }
     }
 }

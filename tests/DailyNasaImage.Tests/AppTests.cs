@@ -5,6 +5,8 @@ using System.Linq;
 using Android.App;
 using Android.OS;
 using DailyNasaImage.Droid.Services;
+using Microsoft.Extensions.DependencyInjection;
+using NasaAppLibrary.Interfaces;
 using NasaAppLibrary.MVVM;
 using Xunit;
 
@@ -26,6 +28,16 @@ namespace DailyNasaImage.Tests
             Assert.Contains("service: DailyNasaImage.Droid.Services.ContentUpdateService\n", screen);
             Assert.Contains("analytics: started Analytics, Crashes\n", screen);
             Assert.Contains("== Daily NASA Image ==\nmenu: 1 About | 2 Options\n", screen);
+            var platformUI = new PlatformUI();
+            new App(services => services.AddSingleton<IOSUI>(platformUI));
+            Assert.Same(platformUI, App.ServiceProvider.GetService<IOSUI>());
+        }
+
+        private class PlatformUI : IOSUI
+        {
+            public void ShowOSMessage(string message)
+            {
+            }
         }
 
         [Fact]
@@ -59,6 +71,8 @@ namespace DailyNasaImage.Tests
             phone.StopServer();
 
             Assert.Contains("row 4: Thursday, December 10, 2026 | Saturn at Equinox\n", phone.Run());
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("de-DE");
+            Assert.Contains("row 4: Donnerstag, 10. Dezember 2026 | Saturn at Equinox\n", phone.Run());
         }
 
         [Fact]

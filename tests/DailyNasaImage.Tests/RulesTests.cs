@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Threading;
 using System.Threading.Tasks;
 using DailyNasaImage.Converters;
 using DailyNasaImage.Droid.Implementations;
@@ -108,18 +109,21 @@ namespace DailyNasaImage.Tests
         }
 
         [Fact]
-        public void ConvertersGiveTextPathsAndStreamsOrNothing()
+        public async Task ConvertersGiveTextPathsAndStreamsOrNothing()
         {
             using var phone = new Phone();
             Directory.CreateDirectory(phone.Files);
-            File.WriteAllText(Path.Combine(phone.Files, "pic.png"), "");
+            File.WriteAllText(Path.Combine(phone.Files, "pic.png"), "pic");
             var date = new DateTimeOffset(2026, 12, 13, 0, 0, 0, TimeSpan.Zero);
 
             Assert.Equal(date.ToString("D"), new DateTimeOffsetToStringConverter().Convert(date, typeof(string), null, null));
             Assert.Null(new DateTimeOffsetToStringConverter().Convert("2026-12-13", typeof(string), null, null));
             Assert.Equal(Path.Combine(phone.Files, "pic.png"), new StringToFilePathConverter().Convert("pic.png", typeof(string), null, null));
             Assert.Null(new StringToFilePathConverter().Convert("missing.png", typeof(string), null, null));
-            Assert.IsType<StreamImageSource>(new StringToStreamImageSourceConverter().Convert("pic.png", typeof(ImageSource), null, null));
+            var source = Assert.IsType<StreamImageSource>(new StringToStreamImageSourceConverter().Convert("pic.png", typeof(ImageSource), null, null));
+            for (var load = 0; load < 2; load++)
+                using (var reader = new StreamReader(await source.Stream(CancellationToken.None)))
+                    Assert.Equal("pic", reader.ReadToEnd());
             Assert.Null(new StringToStreamImageSourceConverter().Convert("missing.png", typeof(ImageSource), null, null));
         }
 

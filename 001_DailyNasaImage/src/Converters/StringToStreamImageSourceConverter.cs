@@ -18,20 +18,22 @@ namespace DailyNasaImage.Converters
             // Fires for each new image!
             try
             {
-                // Runs for every new image, blocking the UI thread until the file opens.
+                // Runs for every new image, blocking the UI thread until the file is found.
                 string fileName = (string)value;
 
                 Task<IFile> fileTask = FileSystem.Current.LocalStorage.GetFileAsync(fileName);
                 fileTask.Wait();
 
-                Task<System.IO.Stream> streamTask = fileTask.Result.OpenAsync(PCLStorage.FileAccess.Read);
-                streamTask.Wait();
+                // The file is opened anew each time the image loads the source, and the image
+                // disposes that stream; a source never loaded opens nothing.
+                return ImageSource.FromStream(() =>
+                {
+                    Task<System.IO.Stream> streamTask = fileTask.Result.OpenAsync(PCLStorage.FileAccess.Read);
+                    streamTask.Wait();
 
-                System.IO.Stream stream = streamTask.Result;
-
-                // The same opened stream is returned on each call, so the source can be read only
-                // once; the stream is not disposed here.
-                return ImageSource.FromStream(() => { return stream; });
+                    System.IO.Stream stream = streamTask.Result;
+                    return stream;
+                });
             }
             catch (Exception)
             {

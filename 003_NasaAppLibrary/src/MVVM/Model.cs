@@ -106,10 +106,10 @@ namespace NasaAppLibrary.MVVM
             {
                 try
                 {
-                    // The list is cleared before the fetch, so a failed fetch leaves it empty
-                    // until the next refresh, while the disk cache still holds the old items.
-                    Articles.Clear();
+                    // The list is cleared only after the fetch, so a failed fetch keeps the cached
+                    // items shown.
                     var items = await _feedItemsClient.GetAsync();
+                    Articles.Clear();
                     foreach (var item in items) 
                     { 
                         Articles.Add(item);
