@@ -1,6 +1,6 @@
 using DailyNasaImage.Implementations;
 using DailyNasaImage.Views;
-using DailyNasaImage.ViewmModels;
+using DailyNasaImage.ViewModels;
 using FeederWebApiClient;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;

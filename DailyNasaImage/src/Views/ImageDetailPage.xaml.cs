@@ -1,7 +1,7 @@
 using System;
 
 using DailyAppsCo.Xamarin.Ads;
-using DailyNasaImage.ViewmModels;
+using DailyNasaImage.ViewModels;
 using NasaAppLibrary.Enumerations;
 using NasaAppLibrary.Resources;
 using Xamarin.Essentials;

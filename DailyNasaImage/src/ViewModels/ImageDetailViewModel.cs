@@ -12,7 +12,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 
-namespace DailyNasaImage.ViewmModels
+namespace DailyNasaImage.ViewModels
 {
     /// <summary>
     /// ViewModel for ImageDetailPage
