@@ -16,7 +16,7 @@ namespace DailyNasaImage.Droid.Services
     [IntentFilter(new String[] { "DailyNasaImage.Droid.DatabaseUpdateService" })]
     public class ContentUpdateService : Service
     {        
-        private DatabaseUpdateServiceBinder _binder;
+        private ContentUpdateServiceBinder _binder;
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
             UpdateContent();
@@ -39,18 +39,18 @@ namespace DailyNasaImage.Droid.Services
         public override IBinder OnBind(Intent intent)
         {
             // Return the communication channel to the service.
-            _binder = new DatabaseUpdateServiceBinder(this);
+            _binder = new ContentUpdateServiceBinder(this);
             return _binder;           
         }
     }
-    public class DatabaseUpdateServiceBinder : Binder
+    public class ContentUpdateServiceBinder : Binder
     {
         private readonly ContentUpdateService _service;
-        public DatabaseUpdateServiceBinder(ContentUpdateService service)
+        public ContentUpdateServiceBinder(ContentUpdateService service)
         {
             _service = service;
         }
-        public ContentUpdateService GetDatabaseUpdateService()
+        public ContentUpdateService GetContentUpdateService()
         {
             return _service;
         }
