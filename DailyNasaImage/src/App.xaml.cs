@@ -10,6 +10,7 @@ using System;
 using System.Net.Http;
 using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Forms;
+using NasaAppLibrary;
 using NasaAppLibrary.Interfaces;
 using NasaAppLibrary.Enumerations;
 using NasaAppLibrary.MVVM;
@@ -134,13 +135,13 @@ namespace DailyNasaImage
         {
             switch (FEED_SOURCE)
             {
-                case FeedSource.APOD: return "https://feeds.example/api/feeditems/provider/3/language/";
-                case FeedSource.IOTD: return "https://feeds.example/api/feeditems/provider/4/language/";
-                case FeedSource.JPL: return "https://feeds.example/api/feeditems/provider/5/language/";
-                case FeedSource.EO: return "https://feeds.example/api/feeditems/provider/6/language/";
-                case FeedSource.NH: return "https://feeds.example/api/feeditems/provider/1006/language/";
-                case FeedSource.OTS: return "https://feeds.example/api/feeditems/provider/1007/language/";
-                default: return "https://feeds.example/api/feeditems/language/en/take/10";
+                case FeedSource.APOD: return AppConstants.APOD_URL_APPFEEDER;
+                case FeedSource.IOTD: return AppConstants.IOTD_URL_APPFEEDER;
+                case FeedSource.JPL: return AppConstants.JPL_URL_APPFEEDER;
+                case FeedSource.EO: return AppConstants.EO_URL_APPFEEDER;
+                case FeedSource.NH: return AppConstants.NH_URL_APPFEEDER;
+                case FeedSource.OTS: return AppConstants.OTS_URL_APPFEEDER;
+                default: return AppConstants.ALL_URL_APPFEEDER;
             }
         }
 

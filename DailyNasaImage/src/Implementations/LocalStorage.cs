@@ -1,4 +1,5 @@
 using FeederWebApiClient;
+using NasaAppLibrary;
 using NasaAppLibrary.Interfaces;
 using PCLStorage;
 using System.Collections.Generic;
@@ -23,7 +24,7 @@ namespace DailyNasaImage.Implementations
             IEnumerable<FeedItem> items = new List<FeedItem>();
 
             // v6.2.0 - changed file name
-            Task<IFile> fileTask = FileSystem.Current.LocalStorage.GetFileAsync("NASA_V3.XML");
+            Task<IFile> fileTask = FileSystem.Current.LocalStorage.GetFileAsync(AppConstants.XML_FILE_NAME);
             // Blocks on the async call; the file is expected to exist, otherwise the awaited task
             // faults and the exception propagates to the caller.
             fileTask.Wait();
@@ -61,7 +62,7 @@ namespace DailyNasaImage.Implementations
             }
 
             // v6.2.0 - changed file name
-            Task<IFile> fileTask = FileSystem.Current.LocalStorage.CreateFileAsync("NASA_V3.XML", CreationCollisionOption.ReplaceExisting);
+            Task<IFile> fileTask = FileSystem.Current.LocalStorage.CreateFileAsync(AppConstants.XML_FILE_NAME, CreationCollisionOption.ReplaceExisting);
             fileTask.Wait();
 
             fileTask.Result.WriteAllTextAsync(destXML).Wait();

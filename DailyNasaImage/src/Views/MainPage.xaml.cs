@@ -50,7 +50,7 @@ namespace DailyNasaImage.Views
         {
             // On iOS the entries go to the primary bar with icons; elsewhere they go to the
             // overflow menu as text only.
-            var IsIos = Xamarin.Forms.Device.RuntimePlatform.Equals("iOS");
+            var IsIos = Xamarin.Forms.Device.RuntimePlatform.Equals(Device.iOS);
 
             var about = new ToolbarItem
             {
