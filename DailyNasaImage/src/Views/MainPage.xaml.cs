@@ -50,29 +50,29 @@ namespace DailyNasaImage.Views
         {
             // On iOS the entries go to the primary bar with icons; elsewhere they go to the
             // overflow menu as text only.
-            var IsIos = Xamarin.Forms.Device.RuntimePlatform.Equals(Device.iOS);
+            var isIos = Xamarin.Forms.Device.RuntimePlatform.Equals(Device.iOS);
 
             var about = new ToolbarItem
             {
-                Order = IsIos ? ToolbarItemOrder.Primary : ToolbarItemOrder.Secondary,
+                Order = isIos ? ToolbarItemOrder.Primary : ToolbarItemOrder.Secondary,
                 Text = AppResources.AppBarAboutMenuText,
-                Icon = IsIos ? "about.png" : null
+                Icon = isIos ? "about.png" : null
             };
 
             about.Clicked += AboutItem_Clicked;
 
             ToolbarItems.Add(about);
 
-            var refresh = new ToolbarItem
+            var settings = new ToolbarItem
             {
-                Order = IsIos ? ToolbarItemOrder.Primary : ToolbarItemOrder.Secondary,
+                Order = isIos ? ToolbarItemOrder.Primary : ToolbarItemOrder.Secondary,
                 Text = AppResources.AppBarOptionsMenuText,
-                Icon = IsIos ? "settings.png" : null
+                Icon = isIos ? "settings.png" : null
             };
 
-            refresh.Clicked += SettingsItem_Clicked;
+            settings.Clicked += SettingsItem_Clicked;
 
-            ToolbarItems.Add(refresh);
+            ToolbarItems.Add(settings);
         }
 
         private void SettingsItem_Clicked(object sender, EventArgs e)
