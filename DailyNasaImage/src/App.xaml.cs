@@ -40,8 +40,6 @@ namespace DailyNasaImage
             // assigned here.
             SetupServices(addPlatformServices);
 
-            LanguageHelper languageHelper = new LanguageHelper();
-
             MainPage = new NavigationPage(new MainPage());
         }
 
@@ -105,8 +103,7 @@ namespace DailyNasaImage
 
             // The language code is appended with no separator, so each provider base URL ends in
             // "/language/".
-            LanguageHelper languageHelper = new LanguageHelper();
-            (ServiceProvider.GetService(typeof(ILocalPreferences)) as ILocalPreferences).FeedItemUrl = GetFeedUrl() + languageHelper.GetLanguageCode();
+            ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl = GetFeedUrl() + new LanguageHelper().GetLanguageCode();
             feedItemsClient.BaseUrl = latestGuidClient.BaseUrl = ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl;
         }
 

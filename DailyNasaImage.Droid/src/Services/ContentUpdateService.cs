@@ -2,6 +2,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using DailyNasaImage.Droid;
+using Microsoft.Extensions.DependencyInjection;
 using NasaAppLibrary.MVVM;
 using System;
 
@@ -29,7 +30,7 @@ namespace DailyNasaImage.Droid.Services
         {
             // The Model is taken from the shared app container; if none is registered, model is
             // null and the awaits below throw.
-            var model = App.ServiceProvider.GetService(typeof(Model)) as Model;
+            var model = App.ServiceProvider.GetService<Model>();
             // The latest entry is refreshed first, and the full refresh waits for it, so the two
             // never run at the same time.
             await model.RefreshLatest();

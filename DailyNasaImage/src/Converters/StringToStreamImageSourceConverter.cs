@@ -31,8 +31,7 @@ namespace DailyNasaImage.Converters
                     Task<System.IO.Stream> streamTask = fileTask.Result.OpenAsync(PCLStorage.FileAccess.Read);
                     streamTask.Wait();
 
-                    System.IO.Stream stream = streamTask.Result;
-                    return stream;
+                    return streamTask.Result;
                 });
             }
             catch (Exception)

@@ -32,10 +32,8 @@ namespace DailyNasaImage.Implementations
             Task<string> fileStringTask = fileTask.Result.ReadAllTextAsync();
             fileStringTask.Wait();
 
-            string xmlString = fileStringTask.Result;
-            
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(List<FeedItem>));
-            using (StringReader textReader = new StringReader(xmlString))
+            using (StringReader textReader = new StringReader(fileStringTask.Result))
             {
                 // The cast matches SaveFeedItems, which always serializes a List<FeedItem>.
                 items = (List<FeedItem>)xmlSerializer.Deserialize(textReader);

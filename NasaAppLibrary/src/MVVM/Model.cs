@@ -125,7 +125,7 @@ namespace NasaAppLibrary.MVVM
 
                     // Deletes cached files that belong to no current item, which keeps storage to
                     // about two files per article.
-                    _localStorage.DeleteAllFilesNotInList(FeedItemHelpers.GetFileNames(this.Articles.ToList()));
+                    _localStorage.DeleteAllFilesNotInList(FeedItemHelpers.GetFileNames(Articles));
                 }
                 catch (Exception) 
                 { /* Don't bother the user */ }
@@ -190,11 +190,10 @@ namespace NasaAppLibrary.MVVM
             var allTasks = new List<Task>();
             foreach (var item in Articles)
             {
-                var task = DownloadIfNotExists(item.Thumbnail, item.ThumbnailFileName());
-                allTasks.Add(task);
+                allTasks.Add(DownloadIfNotExists(item.Thumbnail, item.ThumbnailFileName()));
             }
 
-            await Task.WhenAll(allTasks.ToArray());
+            await Task.WhenAll(allTasks);
         }
 
         public async Task DownloadAllFullSizeImages()
@@ -202,11 +201,10 @@ namespace NasaAppLibrary.MVVM
             var allTasks = new List<Task>();
             foreach (var item in Articles)
             {
-                var task = DownloadIfNotExists(item.Enclosure, item.EnclosureFileName());
-                allTasks.Add(task);
+                allTasks.Add(DownloadIfNotExists(item.Enclosure, item.EnclosureFileName()));
             }
 
-            await Task.WhenAll(allTasks.ToArray());
+            await Task.WhenAll(allTasks);
         }
 
         private byte[] GetDefaultImage()
@@ -215,8 +213,7 @@ namespace NasaAppLibrary.MVVM
             // if the assembly or resource is missing.
             var asm = System.Reflection.Assembly.Load(new System.Reflection.AssemblyName("DailyNasaPhotoPortableClasses"));
             var rm = new System.Resources.ResourceManager("DailyNasaPhotoPortableClasses.Properties.Resources", asm);
-            byte[] bits = System.Convert.FromBase64String(rm.GetString("DefaultImageBase64"));
-            return bits;
+            return System.Convert.FromBase64String(rm.GetString("DefaultImageBase64"));
         }
 
         public async Task<bool> IsTimeForDownload()
