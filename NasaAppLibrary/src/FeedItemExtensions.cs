@@ -57,10 +57,11 @@ namespace NasaAppLibrary
         {
             // This is a substring match on the whole URL, so "jpg" anywhere in a path or query
             // also counts as an image; a missing URL is not an image.
-            return (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("JPG") ||
-                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("JPEG") ||
-                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("PNG") ||
-                    (feedItem.Enclosure ?? String.Empty).ToUpper().Contains("GIF");
+            var enclosure = (feedItem.Enclosure ?? String.Empty).ToUpper();
+            return enclosure.Contains("JPG") ||
+                    enclosure.Contains("JPEG") ||
+                    enclosure.Contains("PNG") ||
+                    enclosure.Contains("GIF");
         }
 
         public static bool IsVideo(this FeedItem feedItem)
