@@ -103,8 +103,7 @@ namespace DailyNasaImage
 
             // The language code is appended with no separator, so each provider base URL ends in
             // "/language/".
-            ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl = GetFeedUrl() + new LanguageHelper().GetLanguageCode();
-            feedItemsClient.BaseUrl = latestGuidClient.BaseUrl = ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl;
+            feedItemsClient.BaseUrl = latestGuidClient.BaseUrl = ServiceProvider.GetService<ILocalPreferences>().FeedItemUrl = GetFeedUrl() + new LanguageHelper().GetLanguageCode();
         }
 
         /// <summary>
